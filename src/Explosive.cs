@@ -1,0 +1,78 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class Explosive : MonoBehaviour
+{
+	public bool canExplode;
+	public bool hasSoundEffect;
+	public float radius;
+	public float power;
+	public float explosiveOffset;
+	
+	/// <summary>
+	/// Serialized Inspector values override these defaults.
+	/// </summary>
+	public Explosive()
+	{
+		canExplode = true;
+		hasSoundEffect = true;
+		radius = 5f;
+		power = 50f;
+		explosiveOffset = 3f;
+	}
+	
+	public virtual void Explode()
+	{
+		print("cliked explosive");
+		float x = transform.position.x + 0;
+		float y = transform.position.y;
+		Vector3 center;
+		Collider[] hitColliders;
+		int i = 0;
+		Collider[] colliders;
+		int size;
+		center = new Vector3(x, y, transform.position.z);
+		// OverlapSphere returns every collider in radius, including this object's own and several
+		// colliders of one body, so a body can be pushed more than once.
+		hitColliders = Physics.OverlapSphere(center, radius);
+		i = 0;
+		colliders = hitColliders;
+		size = colliders.Length;
+		for (; i < size; i++)
+		{
+			Collider hit = colliders[i];
+			if (!(hit))
+			{
+				continue;
+			}
+			if (hit.GetComponent<Rigidbody>())
+			{
+				// explosiveOffset is upward lift: force acts as if from below center, tossing
+				// bodies upward.
+				hit.GetComponent<Rigidbody>().AddExplosionForce(power, center, radius, explosiveOffset);
+			}
+		}
+	}
+	
+	public virtual void Awake()
+	{
+	}
+	
+	public virtual void Start()
+	{
+		Explode();
+	}
+	
+	public virtual void Update()
+	{
+	}
+	
+	public virtual void FixedUpdate()
+	{
+	}
+	
+	public virtual void Main()
+	{
+	}
+}
