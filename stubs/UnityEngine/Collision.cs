@@ -1,0 +1,12 @@
+// Stand-in for the engine (Unity), written for this project: not the real engine.
+namespace UnityEngine
+{
+	public class Collision
+	{
+		public GameObject gameObject;
+
+		public Collision (GameObject other){
+			gameObject = other;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for the engine (Unity), written for this project: not the real engine.
+namespace UnityEngine
+{
+	public class Material : Object
+	{
+	}
+}

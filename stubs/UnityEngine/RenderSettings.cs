@@ -1,0 +1,8 @@
+// Stand-in for the engine (Unity), written for this project: not the real engine.
+namespace UnityEngine
+{
+	public static class RenderSettings
+	{
+		public static bool fog;
+	}
+}
