@@ -238,6 +238,14 @@ public partial class Manager : MonoBehaviour
 		}
 	}
 	
+	public virtual void  SetPreview ( GameObject newObject  ){
+		foreach(Transform obj in playerPreview.transform){   
+		    Destroy(obj.gameObject);
+		}
+		var previewObject = (GameObject)Instantiate(newObject, playerPreview.transform.position, Quaternion.identity);
+		previewObject.transform.parent = playerPreview.transform;
+	}
+	
 	public virtual void  SetPlayerModel ( int modelNumber  ){
 		selectedPlayer = playerModels[modelNumber];
 		SetPreview(selectedPlayer);
