@@ -49,7 +49,7 @@ namespace UnityEngine
 					}
 				}
 				foreach(var obj in destroys.Distinct().ToArray()){
-					foreach(var part in obj.Tree().Concat(new[]{ obj })){ part.destroyed = true; }
+					obj.destroyed = true;
 					if(obj.transform.parent != null){ obj.transform.parent.children.Remove(obj.transform); }
 					roots.Remove(obj);
 				}

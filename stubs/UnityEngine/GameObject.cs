@@ -25,6 +25,11 @@ namespace UnityEngine
 			active = value;
 		}
 
+		/// <summary>Not destroyed, nor any of its parents: a destroyed object keeps its children.</summary>
+		internal override bool Alive {
+			get { return !destroyed && (transform.parent == null || transform.parent.gameObject.Alive); }
+		}
+
 		/// <summary>Active, not destroyed, and in the scene (not part of a template).</summary>
 		internal bool Live {
 			get { return active && !destroyed && (transform.parent != null ? transform.parent.gameObject.Live : Engine.roots.Contains(this)); }
