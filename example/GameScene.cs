@@ -172,10 +172,11 @@ public class GameScene
 				coin.SendMessage("OnCollisionEnter", new Collision(manager.playerObject));
 				break;
 			case "crash":
-				if(Blocks().Length == 0){
+				var blocks = Blocks();
+				if(blocks.Length == 0){
 					return "no block in the scene";
 				}
-				player.SendMessage("OnCollisionEnter", new Collision(Blocks()[0]));
+				player.SendMessage("OnCollisionEnter", new Collision(blocks[0]));
 				break;
 			case "continue":
 			case "decline":
