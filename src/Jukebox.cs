@@ -63,6 +63,7 @@ public class Jukebox : MonoBehaviour
 				}else{
 					this.musicToPlay = this.levelMusic2;
 				}
+				GetComponent<AudioSource>().clip = this.musicToPlay;
 				GetComponent<AudioSource>().Play();
 			}else if(GetComponent<AudioSource>().isPlaying && isMenuMusic){
 				GetComponent<AudioSource>().Stop();

@@ -59,6 +59,7 @@ public partial class Manager : MonoBehaviour
 	
 	public int continueCost = 50;
 	
+	public string connectionTestUrl = "http://www.google.com";
 	public float connectionCheckDelay = 60;
 	public float lastConnectionCheck;
 	
@@ -74,7 +75,7 @@ public partial class Manager : MonoBehaviour
 		WebClient client = null; Stream stream = null;
 		try
 		{    client = new WebClient();
-		   	stream = client.OpenRead("http://www.google.com");
+		   	stream = client.OpenRead(connectionTestUrl);
 		   return true;
 		}
 		catch( System.Exception)
@@ -89,7 +90,7 @@ public partial class Manager : MonoBehaviour
 	
 	public virtual void  CheckConnection (){
 		if(isSplitscreen == false){
-			if(this){
+			if(ConTest()){
 				videoButton.SetActive(true);
 				networkNotice.SetActive(false);
 			}else{
@@ -419,7 +420,7 @@ public partial class Manager : MonoBehaviour
 				PlaceBlock();
 			}
 			// Helper text hides once six blocks are placed.
-			if(blockPosition == 6){
+			if(blockPosition == 6 && helperText){
 				helperText.SetActive(false);
 			}
 		}

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -260,14 +263,21 @@ public class JobTests
 	}
 	
 	[Fact]
-	public void  CheckConnectionShowsTheVideoButtonInSinglePlayerOnly (){
-		foreach(var split in new[]{ false, true }){
-			var m = new GameScene(split).manager;
-			m.videoButton.SetActive(false);
-			m.CheckConnection();
-			Assert.Equal(!split, m.videoButton.activeSelf);
-			Assert.Equal(split, m.networkNotice.activeSelf);
-		}
+	public void  CheckConnectionShowsTheVideoButtonInSinglePlayerWhileThePageOpens (){
+		var server = new TcpListener(IPAddress.Loopback, 0);
+		server.Start();
+		server.AcceptTcpClientAsync().ContinueWith(t => { using var c = t.Result; c.GetStream().Read(new byte[4096]); c.GetStream().Write(Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\n\r\n")); });
+		var m = new GameScene(false).manager;
+		m.connectionTestUrl = "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/";
+		m.CheckConnection();
+		Assert.True(m.videoButton.activeSelf && !m.networkNotice.activeSelf);
+		server.Stop();
+		m.CheckConnection();
+		Assert.True(!m.videoButton.activeSelf && m.networkNotice.activeSelf);
+		m = new GameScene(true).manager;
+		m.videoButton.SetActive(false);
+		m.CheckConnection();
+		Assert.False(m.videoButton.activeSelf);
 	}
 	
 	[Fact]
