@@ -277,7 +277,7 @@ public class JobTests
 		m = new GameScene(true).manager;
 		m.videoButton.SetActive(false);
 		m.CheckConnection();
-		Assert.False(m.videoButton.activeSelf);
+		Assert.True(!m.videoButton.activeSelf && m.networkNotice.activeSelf);
 	}
 	
 	[Fact]
