@@ -21,14 +21,14 @@ public class Jukebox : MonoBehaviour
 	/// volume is 0.604. The pitch offset caps at 0.1 from about speed 0.0204 upward, so pitch never
 	/// exceeds 1.0.
 	/// </summary>
-	public virtual void  SetAudioPitch ( float pitch  ){
-		var add_var = pitch * 9;
-		if(add_var < 0.084f){ add_var = 0; }
-		else{ add_var = add_var - 0.084f; }
+	public virtual void  SetAudioPitch ( float speed  ){
+		var pitchOffset = speed * 9;
+		if(pitchOffset < 0.084f){ pitchOffset = 0; }
+		else{ pitchOffset = pitchOffset - 0.084f; }
 		
-		if(add_var > 0.1f){ add_var = 0.1f; }
-		GetComponent<AudioSource>().volume = 0.5f + (pitch * 8);
-		GetComponent<AudioSource>().pitch = 0.90f + add_var;
+		if(pitchOffset > 0.1f){ pitchOffset = 0.1f; }
+		GetComponent<AudioSource>().volume = 0.5f + (speed * 8);
+		GetComponent<AudioSource>().pitch = 0.90f + pitchOffset;
 	}
 
 	public virtual void  Awake (){
