@@ -126,7 +126,7 @@ public class BoardControl : MonoBehaviour
 		
 		speedMeter.GetComponent<SpriteRenderer>().color = HexToColor("ffffff", up);
 		// Only the object with this name drives the music pitch.
-		if(transform.gameObject.name == "PlayTapCapture1"){ UpdatePitch(); }
+		if(gameObject.name == "PlayTapCapture1"){ UpdatePitch(); }
 	}
 	
 	public virtual void  Update (){

@@ -8,7 +8,7 @@ public class CoinPickup : MonoBehaviour
 	/// </summary>
 	public virtual void  OnCollisionEnter ( Collision other  ){
 		if(other.gameObject.tag == "Player"){
-			Destroy(transform.gameObject); 
+			Destroy(gameObject); 
 		}
 	}
 	

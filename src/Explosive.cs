@@ -25,24 +25,14 @@ public class Explosive : MonoBehaviour
 	public virtual void Explode()
 	{
 		print("cliked explosive");
-		float x = transform.position.x + 0;
-		float y = transform.position.y;
-		Vector3 center;
-		Collider[] hitColliders;
-		int i = 0;
-		Collider[] colliders;
-		int size;
-		center = new Vector3(x, y, transform.position.z);
+		Vector3 center = transform.position;
 		// OverlapSphere returns every collider in radius, including this object's own and several
 		// colliders of one body, so a body can be pushed more than once.
-		hitColliders = Physics.OverlapSphere(center, radius);
-		i = 0;
-		colliders = hitColliders;
-		size = colliders.Length;
-		for (; i < size; i++)
+		Collider[] hitColliders = Physics.OverlapSphere(center, radius);
+		for (int i = 0; i < hitColliders.Length; i++)
 		{
-			Collider hit = colliders[i];
-			if (!(hit))
+			Collider hit = hitColliders[i];
+			if (!hit)
 			{
 				continue;
 			}

@@ -5,7 +5,7 @@ public class GameBoard : MonoBehaviour
 {
 	public virtual void  StartRound (){
 		// All three axes go back to the world origin at round start.
-		transform.gameObject.transform.position = new Vector3 (0, 0, 0);
+		transform.position = Vector3.zero;
 	}
 	
 	public virtual void  EndRound (){

@@ -262,8 +262,7 @@ public partial class Manager : MonoBehaviour
 		// Placement rule: while blockPosition is below 35, even positions (0, 2 … 34) get
 		// easyBlock. Otherwise a random entry from blocks is used.
 		var whichBlock = Random.Range(0,blocks.Length);
-		float playerPos  = 0;
-		playerPos = transform.position.x;
+		float playerPos = transform.position.x;
 		if(isSplitscreen == true){
 			if(player1.transform.position.x > player2.transform.position.x){
 				playerPos = player1.transform.position.x;

@@ -25,7 +25,7 @@ public class MoveCamera : MonoBehaviour
 	public virtual void  Update (){
 		// SmoothDamp takes roughly damp seconds to settle. velocity carries state between frames,
 		// so it must persist as a field.
-		transform.position = Vector3.SmoothDamp(transform.position, new Vector3(focusObject.transform.position.x, focusObject.transform.position.y, focusObject.transform.position.z), ref velocity, damp);
+		transform.position = Vector3.SmoothDamp(transform.position, focusObject.transform.position, ref velocity, damp);
 	}
 	
 	public virtual void  FixedUpdate (){
