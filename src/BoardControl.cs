@@ -120,11 +120,11 @@ public class BoardControl : MonoBehaviour
 		
 		// Meter alpha follows speed. At 0.013 it is 15.6 - 8, giving 7; at 0.03 it is 28. The
 		// meter stays invisible below about 0.0067, and the result is clamped to 0..120.
-		var up = (int) (currentSpeed * 1200 - 8);
-		if(up < 0){ up = 0;}
-		else if(up > 120){ up = 120; }
+		var meterAlpha = (int) (currentSpeed * 1200 - 8);
+		if(meterAlpha < 0){ meterAlpha = 0;}
+		else if(meterAlpha > 120){ meterAlpha = 120; }
 		
-		speedMeter.GetComponent<SpriteRenderer>().color = HexToColor("ffffff", up);
+		speedMeter.GetComponent<SpriteRenderer>().color = HexToColor("ffffff", meterAlpha);
 		// Only the object with this name drives the music pitch.
 		if(gameObject.name == "PlayTapCapture1"){ UpdatePitch(); }
 	}
