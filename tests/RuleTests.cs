@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules and branches that the jobs rest on, beyond the paths that JobTests takes.
+/// The rules and branches that the game rests on, beyond the paths that SceneTests takes.
 /// </summary>
 public class RuleTests
 {
@@ -28,7 +28,7 @@ public class RuleTests
 	public void  CoinsAddToAStoredCountAndAContinueCanGoBelowZero (){
 		PlayerPrefs.SetInt("Coins", 5);
 		manager.AddCoin();
-		Assert.Equal("6", JobTests.Text(manager.coinsTextBC));
+		Assert.Equal("6", SceneTests.Text(manager.coinsTextBC));
 		PlayerPrefs.DeleteAll();
 		manager.ResumePlay();
 		Assert.Equal(-50, PlayerPrefs.GetInt("Coins"));
@@ -40,7 +40,7 @@ public class RuleTests
 		manager.blockPosition = 5;
 		manager.SetHighScore();
 		Assert.Equal(5, PlayerPrefs.GetInt("HighScore"));
-		Assert.Equal("5", JobTests.Text(manager.highScoreTextFP));
+		Assert.Equal("5", SceneTests.Text(manager.highScoreTextFP));
 	}
 	
 	[Fact]
@@ -48,7 +48,7 @@ public class RuleTests
 		foreach(var (position, easy) in new[]{ (34, true), (36, false) }){
 			manager.blockPosition = position;
 			manager.PlaceBlock();
-			Assert.Equal(easy, JobTests.Children(manager.blocksParent)[^1].name == "EasyBlock");
+			Assert.Equal(easy, SceneTests.Children(manager.blocksParent)[^1].name == "EasyBlock");
 		}
 	}
 }

@@ -12,11 +12,11 @@ using Random = UnityEngine.Random;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job, through the start's scene, its commands and the stand-in's frames.
+/// One test for each thing the game does, through the start's scene, its commands and the stand-in's frames.
 /// </summary>
-public class JobTests
+public class SceneTests
 {
-	public JobTests (){
+	public SceneTests (){
 		PlayerPrefs.DeleteAll();
 		Random.InitState(7);
 	}
